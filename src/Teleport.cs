@@ -1,0 +1,30 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Teleport : MonoBehaviour
+{
+    public Transform Destination;
+    public float duration;
+    public float height;
+    public void OnTriggerEnter(Collider other)
+    {
+        // Forcing z to 0 keeps the object in the play plane. height lifts it above the
+        // destination.
+        other.transform.position = new Vector3(Destination.transform.position.x,
+                                               Destination.transform.position.y + height, 0);
+        other.transform.GetChild(0).transform.rotation = Destination.transform.rotation;
+        StartCoroutine(ExitTeleport(duration));
+    }
+    public IEnumerator ExitTeleport(float duration)
+    {
+        // The object moved is whatever entered, but the one frozen is the first object found
+        // tagged Player.
+        GameObject varGameObject = GameObject.FindWithTag("Player");
+
+        varGameObject.GetComponent<PlayerMovement>().enabled = false;
+        yield return new WaitForSeconds(duration);
+        varGameObject.GetComponent<PlayerMovement>().enabled = true;
+    }
+}
