@@ -59,10 +59,9 @@ public class RoomBuilder
     private Transform PickRoom()
     {
         int index = Random.Range(0, bag.Count);
-        // The index is into the shrinking bag, not into rooms. With 6 rooms the first pick is 0–5,
-        // the next 0–4.
-        selectedRoomIndexes.Add(index);
         Transform room = bag[index];
+        // record the picked room's index in rooms, not in the shrinking bag
+        selectedRoomIndexes.Add(System.Array.IndexOf(rooms, room));
         bag.Remove(room);
         return room;
     }
