@@ -67,6 +67,7 @@ public class GameManager : MonoBehaviour
         foreach (Transform x in shuffledRooms)
         {
             roomsReferences.Add(x.GetComponent<Room>());
+            x.GetComponent<Room>().RoomSolvedEvent.AddListener(CheckVictory);
         }
 
 
@@ -76,6 +77,7 @@ public class GameManager : MonoBehaviour
         updateFor.Add(GameState.Tutorial, TutorialUpdate);
         updateFor.Add(GameState.StartTransition, StartTransitionUpdate);
         updateFor.Add(GameState.Game, GameUpdate);
+        updateFor.Add(GameState.Paused, PausedUpdate);
         updateFor.Add(GameState.LostTransition, LostTransitionUpdate);
         updateFor.Add(GameState.Lost, LostUpdate);
         updateFor.Add(GameState.Victory, VictoryUpdate);
@@ -83,6 +85,14 @@ public class GameManager : MonoBehaviour
         // Doing that just to make it clear im starting the tutorial
         monitor.text = "Do Not Push";
         currentState = GameState.Tutorial;
+
+        StartButton.StartGameEvent += StartGame;
+    }
+
+    private void OnDestroy()
+    {
+        // The event is static and outlives this scene
+        StartButton.StartGameEvent -= StartGame;
     }
 
     private void Start()
@@ -133,13 +143,16 @@ public class GameManager : MonoBehaviour
 
         if (Input.GetButtonDown("Fire1"))
         {
-            soundM.Play("Sfx_Button");
-            // The music swap waits the same 0.5 seconds that the door transition lasts.
-            Invoke("DelayedSounds", 0.5f);
-            timer = 0.5f;
-            titlePanel.SetActive(false);
-            currentState = GameState.StartTransition;
-            schwarzTV.material = schwartz;
+            StartGame();
+        }
+    }
+
+    private void PausedUpdate()
+    {
+        if (Input.GetKeyDown(KeyCode.P))
+        {
+            Time.timeScale = 1;
+            currentState = savedState;
         }
     }
 
@@ -228,6 +241,21 @@ public class GameManager : MonoBehaviour
     //////////////
     //   Utils  //
     //////////////
+    // Fire1 in the tutorial and the StartButton both start the game, only from the tutorial
+    private void StartGame()
+    {
+        if (currentState == GameState.Tutorial)
+        {
+            soundM.Play("Sfx_Button");
+            // The music swap waits the same 0.5 seconds that the door transition lasts.
+            Invoke("DelayedSounds", 0.5f);
+            timer = 0.5f;
+            titlePanel.SetActive(false);
+            currentState = GameState.StartTransition;
+            schwarzTV.material = schwartz;
+        }
+    }
+
     private void DelayedSounds()
     {
         soundM.Stop("Amb_WhiteNoise");
