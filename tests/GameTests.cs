@@ -128,9 +128,7 @@ public class GameTests
         Push(Find<Lever>(), true);
         PressButtons(Solution());
         Assert.DoesNotContain("YouWin", player.animator.triggers);
-        WalkTo(Find<Valve>());
-        Play(0.02f, "Fire1");
-        Play(5.1f, "Fire1");
+        HoldValve(5.1f);
         Play(0.02f);
         Assert.Equal("Time Restored", game.monitor.text);
         Assert.Contains("YouWin", player.animator.triggers);
@@ -230,9 +228,7 @@ public class GameTests
     public void HoldingTheValveForItsTimeTurnsTheWheelAndSolvesTheRoom()
     {
         Valve valve = Find<Valve>();
-        WalkTo(valve);
-        Play(0.02f, "Fire1");
-        Play(2, "Fire1");
+        HoldValve(2);
         Assert.InRange(valve.valve.eulerAngles.z, 110, 130);
         Assert.False(valve.room.IsSolved);
         Play(3.1f, "Fire1");
@@ -243,16 +239,12 @@ public class GameTests
     public void LettingTheValveGoEarlyResetsItAndFreesThePlayer()
     {
         Valve valve = Find<Valve>();
-        WalkTo(valve);
-        Play(0.02f, "Fire1");
-        Play(4, "Fire1");
+        HoldValve(4);
         Play(0.02f);
         Assert.Equal(Vector3.zero, valve.valve.eulerAngles);
         Play(0.2f, "Right");
         Assert.NotEqual(valve.transform.position, player.transform.position);
-        WalkTo(valve);
-        Play(0.02f, "Fire1");
-        Play(4, "Fire1");
+        HoldValve(4);
         Assert.False(valve.room.IsSolved);
         Play(1.1f, "Fire1");
         Assert.True(valve.room.IsSolved);
@@ -419,6 +411,14 @@ public class GameTests
         Play(0.02f, "Fire1");
         Play(0.02f, "Fire1", (lever.solution == 0) == toItsSide ? "Right" : "Left");
         Play(0.02f);
+    }
+
+    // interacts with the valve, then holds Fire1 for the seconds given
+    private void HoldValve(float seconds)
+    {
+        WalkTo(Find<Valve>());
+        Play(0.02f, "Fire1");
+        Play(seconds, "Fire1");
     }
 
     private void PressButtons(int[] order)
