@@ -73,7 +73,7 @@ public class Lever : ItemInteraction
         Vector3 initRot = shaft.eulerAngles;
         int i = 0;
         float frac = 0.02f;
-        while (shaft.eulerAngles != finalRot)
+        while (frac * i <= 1)
         {
             shaft.eulerAngles = Vector3.Lerp(initRot, finalRot, frac * i);
             i++;

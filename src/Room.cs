@@ -45,6 +45,7 @@ public class Room : MonoBehaviour
         enabled = true;
         ChangeLightColor(unsolvedColor);
         roomLight.enabled = true;
+        IsSolved = false;
         RoomBrokenEvent.Invoke();
     }
 

@@ -15,12 +15,12 @@ public class Teleport : MonoBehaviour
         other.transform.position = new Vector3(Destination.transform.position.x,
                                                Destination.transform.position.y + height, 0);
         other.transform.GetChild(0).transform.rotation = Destination.transform.rotation;
-        StartCoroutine(ExitTeleport(duration));
+        if (other.CompareTag("Player")) StartCoroutine(ExitTeleport(duration));
     }
     public IEnumerator ExitTeleport(float duration)
     {
-        // The object moved is whatever entered, but the one frozen is the first object found
-        // tagged Player.
+        // Only a player entering starts this, and the one frozen is the first object found tagged
+        // Player.
         GameObject varGameObject = GameObject.FindWithTag("Player");
 
         varGameObject.GetComponent<PlayerMovement>().enabled = false;

@@ -145,9 +145,11 @@ public class GameTests
     [Fact]
     public void ABrokenRoomBlinksRedAndASolvedOneStaysWhite()
     {
-        Press("Fire1");
+        // the Fire1 that pushes the lever also starts the game, so its room is solved before the rooms break
+        Push(Find<Lever>(), true);
         Play(1.2f);
         Room room = Find<Lever>().room;
+        Assert.False(room.IsSolved);
         Assert.Equal(Color.red, room.roomLight.color);
         float[] seen = Enumerable.Range(0, 100).Select(i => { Play(0.02f); return room.roomLight.intensity; }).ToArray();
         Assert.Equal(new[] { room.low, room.high }, seen.Distinct().OrderBy(x => x));
@@ -203,6 +205,8 @@ public class GameTests
     public void PushingTheLeverToItsSideSolvesTheRoom()
     {
         Lever lever = Find<Lever>();
+        Press("Fire1");
+        Play(0.6f);
         Push(lever, true);
         Play(1.1f);
         Assert.True(lever.room.IsSolved);
