@@ -21,10 +21,10 @@ public class Teleport : MonoBehaviour
     {
         // Only a player entering starts this, and the one frozen is the first object found tagged
         // Player.
-        GameObject varGameObject = GameObject.FindWithTag("Player");
+        GameObject playerObject = GameObject.FindWithTag("Player");
 
-        varGameObject.GetComponent<PlayerMovement>().enabled = false;
+        playerObject.GetComponent<PlayerMovement>().enabled = false;
         yield return new WaitForSeconds(duration);
-        varGameObject.GetComponent<PlayerMovement>().enabled = true;
+        playerObject.GetComponent<PlayerMovement>().enabled = true;
     }
 }
