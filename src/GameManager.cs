@@ -113,7 +113,7 @@ public class GameManager : MonoBehaviour
     public void CheckVictory()
     {
         // A room solved during the fade-out cannot turn a loss into a win.
-        if (currentState != GameState.LostTransition && currentState != GameState.Lost) if (roomsReferences.TrueForAll((x) => x.IsSolved))
+        if (currentState != GameState.LostTransition && currentState != GameState.Lost && roomsReferences.TrueForAll((x) => x.IsSolved))
         {
             player.GetComponent<PlayerMovement>().animator.SetTrigger("YouWin");
 
