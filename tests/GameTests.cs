@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The jobs of the game, played on the example's scene "_MainScene" with input held frame by frame.
+// What the game does, played on the example's scene "_MainScene" with input held frame by frame.
 public class GameTests
 {
     private readonly GameManager game;
